@@ -16,9 +16,9 @@ namespace SkyLink
         private static BaseColor textGrey = new BaseColor(0x79, 0x79, 0x79);
         private static BaseColor white = new BaseColor(0xFF,0xFF,0xFF);
 
-        private static Font arialBlack = FontFactory.GetFont("Arial", 8, BaseColor.BLACK);
-        private static Font arialWhite= FontFactory.GetFont("Arial", 8, BaseColor.WHITE);
-        private static Font arialHeader= FontFactory.GetFont("Arial", 14, BaseColor.WHITE);
+        private static Font arialBlack = FontFactory.GetFont("Arial", 8, BaseColor.Black);
+        private static Font arialWhite= FontFactory.GetFont("Arial", 8, BaseColor.White);
+        private static Font arialHeader= FontFactory.GetFont("Arial", 14, BaseColor.White);
         private static Font arielFooter = FontFactory.GetFont("Arial", 9, new BaseColor(0x6E, 0x6E, 0x6E));
 
         public static void GeneratePDF(SiteDataItem data, List<VHT11AX> list, string path)
@@ -60,7 +60,7 @@ namespace SkyLink
             DateTime currentTime = DateTime.Now;
             string formattedDate = currentTime.ToString("yyyy-MM-dd");
             Phrase footerText = new Phrase("Report Generated on: " + formattedDate, footerFont);
-            directContent.SetRGBColorFill(0, 0, 0);
+            directContent.SetRgbColorFill(0, 0, 0);
             ColumnText.ShowTextAligned(directContent, Element.ALIGN_RIGHT, footerText, document.Right - 60, 765, 0);
 
             //Header Line 
@@ -79,7 +79,7 @@ namespace SkyLink
                 int red =(int)( 30 + i * colorStep1);   
                 int green =(int)( 158 + i * colorStep2); 
                 int blue =(int)( 214 + i * colorStep3); 
-                directContent.SetRGBColorStroke(red, green, blue);
+                directContent.SetRgbColorStroke(red, green, blue);
                 directContent.SetLineWidth(2);
                 directContent.MoveTo(x1, 750);
                 directContent.LineTo(x2, 750);
@@ -90,12 +90,12 @@ namespace SkyLink
 
 
             //Draw Rate Titles
-            Font MinMaxFont = FontFactory.GetFont("Arial", 15, Font.BOLD, BaseColor.BLACK); 
+            Font MinMaxFont = FontFactory.GetFont("Arial", 15, Font.BOLD, BaseColor.Black); 
             Phrase MinMaxPhrase = new Phrase("Site-to-Site Link Performance Metrics", MinMaxFont);
             
             ColumnText.ShowTextAligned(directContent, Element.ALIGN_CENTER, MinMaxPhrase, document.PageSize.Width / 2,730, 0);
 
-            directContent.SetRGBColorFill(0, 0, 0);
+            directContent.SetRgbColorFill(0, 0, 0);
 
             // Create a Phrase object
             Phrase ustable = new Phrase("Note: The highlighted entries above indicate supported data rates with configured fade margin.", arielFooter);
@@ -114,7 +114,7 @@ namespace SkyLink
             float rectHeight = 35;
 
             directContent.SaveState();
-            directContent.SetRGBColorFill(240, 240, 240);
+            directContent.SetRgbColorFill(240, 240, 240);
 
             // Draw background
             directContent.Rectangle(rectX, rectY, rectWidth, rectHeight);
@@ -145,7 +145,7 @@ namespace SkyLink
             try
             {
                 document.Add(gapTable);
-                document.Add(Chunk.NEWLINE);
+                document.Add(Chunk.Newline);
             }
             catch (DocumentException)
             {
@@ -184,7 +184,7 @@ namespace SkyLink
                 System.Reflection.Assembly assembly = System.Reflection.Assembly.GetExecutingAssembly();
                 Stream stream = assembly.GetManifestResourceStream(fileName);
                 iTextSharp.text.Image image = iTextSharp.text.Image.GetInstance(stream);
-                image.BackgroundColor = BaseColor.WHITE;
+                image.BackgroundColor = BaseColor.White;
                 image.ScaleToFit(200, 60);
                 image.SetAbsolutePosition(x, y);
                 document.Add(image);
@@ -420,7 +420,7 @@ namespace SkyLink
 
         private static PdfPCell addValue(string value)
         {
-            iTextSharp.text.Font font1 = new iTextSharp.text.Font(iTextSharp.text.Font.FontFamily.HELVETICA,
+            iTextSharp.text.Font font1 = new iTextSharp.text.Font(iTextSharp.text.Font.HELVETICA,
                                                                    6, Font.NORMAL);
             PdfPCell cell1 = new PdfPCell(new Phrase(value, arialBlack));
             cell1.BorderColor = bordergrey;
@@ -430,7 +430,7 @@ namespace SkyLink
 
         private static PdfPCell addLabelB(string label)
         {
-            iTextSharp.text.Font font1 = new iTextSharp.text.Font(iTextSharp.text.Font.FontFamily.HELVETICA,
+            iTextSharp.text.Font font1 = new iTextSharp.text.Font(iTextSharp.text.Font.HELVETICA,
                                                                    8, Font.NORMAL);
             PdfPCell cell1 = new PdfPCell(new Phrase(label, font1));
 
