@@ -33,6 +33,7 @@ namespace SkyLink
             string page = Encoding.ASCII.GetString(reader.GetPageContent(1));
             reader.Close();
             File.Delete(path);
+            Assert.Matches(@"/\w+ Do\b", page);
             foreach (string text in new[] { "North Tower", "South Barn", "EOC655-C23", "EOC610" })
             {
                 Assert.Contains("(" + text + ")", page);
