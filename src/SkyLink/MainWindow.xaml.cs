@@ -194,6 +194,9 @@ namespace SkyLink
             
                 double powerSite1 = Double.Parse(powersite1.Text);
                 double powerSite2 = Double.Parse(powersite2.Text);
+                double loss1 = ParseDouble(lossSite1.Text);
+                double loss2 = ParseDouble(lossSite2.Text);
+                int pFadeMargin = Int32.Parse(fadeMargin.Text);
                 
                 Model model1 = (Model)SiteModel1.SelectedItem;
                 Model model2 = (Model)SiteModel2.SelectedItem;
