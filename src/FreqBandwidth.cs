@@ -12,7 +12,7 @@ namespace SkyLink
             return value; 
         }
 
-        public int getFrequncyValue()
+        public int getFrequencyValue()
         {
             return value;
         }

@@ -288,7 +288,7 @@ namespace SkyLink
                 double[] mcsMSS = null;
                 int[] mapm_down = null;
                 int[] rssi = null;
-                switch (band.getFrequncyValue())
+                switch (band.getFrequencyValue())
                 {
                     case 0:
                         mcsMSS = mcs20MHZ;

@@ -19,7 +19,7 @@ namespace SkyLink
         private static Font arialBlack = FontFactory.GetFont("Arial", 8, BaseColor.Black);
         private static Font arialWhite= FontFactory.GetFont("Arial", 8, BaseColor.White);
         private static Font arialHeader= FontFactory.GetFont("Arial", 14, BaseColor.White);
-        private static Font arielFooter = FontFactory.GetFont("Arial", 9, new BaseColor(0x6E, 0x6E, 0x6E));
+        private static Font arialFooter = FontFactory.GetFont("Arial", 9, new BaseColor(0x6E, 0x6E, 0x6E));
 
         public static void GeneratePDF(SiteDataItem data, List<VHT11AX> list, string path)
         {
@@ -90,23 +90,23 @@ namespace SkyLink
 
 
             //Draw Rate Titles
-            Font MinMaxFont = FontFactory.GetFont("Arial", 15, Font.BOLD, BaseColor.Black); 
-            Phrase MinMaxPhrase = new Phrase("Site-to-Site Link Performance Metrics", MinMaxFont);
+            Font titleFont = FontFactory.GetFont("Arial", 15, Font.BOLD, BaseColor.Black); 
+            Phrase titlePhrase = new Phrase("Site-to-Site Link Performance Metrics", titleFont);
             
-            ColumnText.ShowTextAligned(directContent, Element.ALIGN_CENTER, MinMaxPhrase, document.PageSize.Width / 2,730, 0);
+            ColumnText.ShowTextAligned(directContent, Element.ALIGN_CENTER, titlePhrase, document.PageSize.Width / 2,730, 0);
 
             directContent.SetRgbColorFill(0, 0, 0);
 
             // Create a Phrase object
-            Phrase ustable = new Phrase("Note: The highlighted entries above indicate supported data rates with configured fade margin.", arielFooter);
+            Phrase notePhrase = new Phrase("Note: The highlighted entries above indicate supported data rates with configured fade margin.", arialFooter);
 
-            ColumnText.ShowTextAligned(directContent, Element.ALIGN_LEFT, ustable, 35, 50, 0);
+            ColumnText.ShowTextAligned(directContent, Element.ALIGN_LEFT, notePhrase, 35, 50, 0);
 
-            Phrase footer1 = new Phrase("Contact Us: sales@vendor.example", arielFooter);
-            Phrase footer2 = new Phrase("https://www.vendor.example", arielFooter);
+            Phrase footer1 = new Phrase("Contact Us: sales@vendor.example", arialFooter);
+            Phrase footer2 = new Phrase("https://www.vendor.example", arialFooter);
 
-            float widthLeft = arielFooter.GetCalculatedBaseFont(true).GetWidthPoint(footer1.Content, arielFooter.Size);
-            float widthRight = arielFooter.GetCalculatedBaseFont(true).GetWidthPoint(footer2.Content, arielFooter.Size); ;
+            float widthLeft = arialFooter.GetCalculatedBaseFont(true).GetWidthPoint(footer1.Content, arialFooter.Size);
+            float widthRight = arialFooter.GetCalculatedBaseFont(true).GetWidthPoint(footer2.Content, arialFooter.Size); ;
 
             float rectX = document.Left;
             float rectWidth = document.Right-rectX;

@@ -9,7 +9,7 @@ namespace SkyLink
         private double dataRate;
         private double minRSSI; 
         private double expRSSI; 
-        private double exxpThpt; 
+        private double expThpt; 
         private double powerDiff; 
         private double fadeMargin;
         private double sMargin; 
@@ -26,7 +26,7 @@ namespace SkyLink
         public double DataRate { get => dataRate; set => dataRate = value; }
         public double MinRSSI { get => minRSSI; set => minRSSI = value; }
         public double ExpRSSI { get => expRSSI; set => expRSSI = value; }
-        public double ExpThpt { get => exxpThpt; set => exxpThpt = value; }
+        public double ExpThpt { get => expThpt; set => expThpt = value; }
         public double FadeMargin { get => fadeMargin; set => fadeMargin = value; }
         public double PowerDiff { get => powerDiff; set => powerDiff = value; }
         public double SMargin { get => sMargin; set => sMargin = value; }
