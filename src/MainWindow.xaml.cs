@@ -77,14 +77,14 @@ namespace SkyLink
             SiteModel2.SelectedIndex = 0;
             Bandwidth.SelectedIndex = 0;
         }
-        private static System.Reflection.Assembly CurrentDomain_AssemblyResolve(Object sender, ResolveEventArgs args)
+        private static Assembly CurrentDomain_AssemblyResolve(Object sender, ResolveEventArgs args)
         {
 
             // Construct the name of the embedded DLL using the namespace and the assembly name
             string resourceName = "SkyLink." + new AssemblyName(args.Name).Name + ".dll";
 
             // Use the current assembly to get the resource stream
-            using (Stream stream = System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream(resourceName))
+            using (Stream stream = Assembly.GetExecutingAssembly().GetManifestResourceStream(resourceName))
             {
                 if (stream == null)
                 {
@@ -96,7 +96,7 @@ namespace SkyLink
                 stream.Read(assemblyData, 0, assemblyData.Length);
 
                 // Load the assembly from the byte array
-                return System.Reflection.Assembly.Load(assemblyData);
+                return Assembly.Load(assemblyData);
             }
 
         }
@@ -110,7 +110,7 @@ namespace SkyLink
         {
             BitmapImage bitmapImage = new BitmapImage();
 
-            using (Stream stream = System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream(resourceName))
+            using (Stream stream = Assembly.GetExecutingAssembly().GetManifestResourceStream(resourceName))
             {
                 if (stream != null)
                 {
@@ -153,11 +153,11 @@ namespace SkyLink
                 StackPanel stackPanel = new StackPanel();
                 TextBlock textBlock = new TextBlock();
                 textBlock.Text = Headers[i];
-                textBlock.Style = (textBlockStyle);
+                textBlock.Style = textBlockStyle;
 
                 TextBlock textBlock1 = new TextBlock();
                 textBlock1.Text = Headers1[i];
-                textBlock1.Style = (textBlockStyle1);
+                textBlock1.Style = textBlockStyle1;
 
                 stackPanel.Children.Add(textBlock);
                 if(!String.IsNullOrEmpty(Headers1[i]))
@@ -277,7 +277,7 @@ namespace SkyLink
             int[] lmo1 = { 0, 0, 1, 1, 2, 3, 4, 5, 7, 7, 9, 9, 0, 0, 1, 1, 2, 3, 4, 5, 7, 7, 9, 9 };
             int[] lmo2 = { 1, 1, 2, 2, 3, 4, 5, 6, 7, 7, 9, 9, 1, 1, 2, 2, 3, 4, 5, 6, 7, 7, 9, 9 };
             double FSDL = f1 + f2 + 32.44 - Double.Parse(gainsite1.Text) - Double.Parse(gainsite2.Text);
-            double calcRSSI = Double.Parse(powersite1.Text) - FSDL - (ParseDouble(lossSite1.Text)) - ParseDouble(lossSite2.Text);
+            double calcRSSI = Double.Parse(powersite1.Text) - FSDL - ParseDouble(lossSite1.Text) - ParseDouble(lossSite2.Text);
             fsdl.Text = Math.Ceiling(calcRSSI).ToString();
             Console.WriteLine("" + calcRSSI);
             siteData.calcRSSI = fsdl.Text;
@@ -324,7 +324,7 @@ namespace SkyLink
                     if (mcsMSS != null)
                     {
                         vht.DataRate = mcsMSS[vht.ModIndex];
-                        vht.ExpThpt = (Math.Round(vht.DataRate * .7));
+                        vht.ExpThpt = Math.Round(vht.DataRate * .7);
                     }
                     if (pFadeMargin != 0)
                     {
@@ -634,9 +634,7 @@ namespace SkyLink
                 Microsoft.Win32.SaveFileDialog saveFile = new Microsoft.Win32.SaveFileDialog();
                 saveFile.Filter = "PDF file (*.pdf)|*.pdf";
 
-                Nullable<bool> result = saveFile.ShowDialog();
-
-                if (result == true)
+                if (saveFile.ShowDialog() == true)
                 {
                     PdfGenerator.GeneratePDF(siteData, data, saveFile.FileName);
                 }

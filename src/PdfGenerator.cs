@@ -14,7 +14,7 @@ namespace SkyLink
         private static BaseColor grey = new BaseColor(0xEA, 0xEA, 0xEA);
         private static BaseColor bordergrey = new BaseColor(0xB3, 0xB3, 0xB3);
         private static BaseColor textGrey = new BaseColor(0x79, 0x79, 0x79);
-        private static BaseColor white = new BaseColor(0xFF,0xFF,0xFF);
+        private static BaseColor white = BaseColor.White;
 
         private static Font arialBlack = FontFactory.GetFont("Arial", 8, BaseColor.Black);
         private static Font arialWhite= FontFactory.GetFont("Arial", 8, BaseColor.White);
@@ -105,9 +105,6 @@ namespace SkyLink
             Phrase footer1 = new Phrase("Contact Us: sales@vendor.example", arialFooter);
             Phrase footer2 = new Phrase("https://www.vendor.example", arialFooter);
 
-            float widthLeft = arialFooter.GetCalculatedBaseFont(true).GetWidthPoint(footer1.Content, arialFooter.Size);
-            float widthRight = arialFooter.GetCalculatedBaseFont(true).GetWidthPoint(footer2.Content, arialFooter.Size); ;
-
             float rectX = document.Left;
             float rectWidth = document.Right-rectX;
             float rectY = 0;
@@ -179,9 +176,8 @@ namespace SkyLink
         {
             try
             {
-                PdfContentByte cb = writer.DirectContent;
                 string fileName = "SkyLink." + imageName;
-                System.Reflection.Assembly assembly = System.Reflection.Assembly.GetExecutingAssembly();
+                Assembly assembly = Assembly.GetExecutingAssembly();
                 Stream stream = assembly.GetManifestResourceStream(fileName);
                 iTextSharp.text.Image image = iTextSharp.text.Image.GetInstance(stream);
                 image.BackgroundColor = BaseColor.White;
@@ -420,8 +416,6 @@ namespace SkyLink
 
         private static PdfPCell addValue(string value)
         {
-            iTextSharp.text.Font font1 = new iTextSharp.text.Font(iTextSharp.text.Font.HELVETICA,
-                                                                   6, Font.NORMAL);
             PdfPCell cell1 = new PdfPCell(new Phrase(value, arialBlack));
             cell1.BorderColor = bordergrey;
 
@@ -442,8 +436,7 @@ namespace SkyLink
 
         private static PdfPCell addValueB(string value,string color)
         {
-            iTextSharp.text.Font font1 = arialBlack;
-            PdfPCell cell1 = new PdfPCell(new Phrase(value, font1));
+            PdfPCell cell1 = new PdfPCell(new Phrase(value, arialBlack));
             cell1.HorizontalAlignment = Element.ALIGN_CENTER;
             cell1.VerticalAlignment = Element.ALIGN_MIDDLE;
             cell1.FixedHeight = 17.5f;
@@ -459,8 +452,7 @@ namespace SkyLink
 
         private static PdfPCell addLabelH(string label)
         {
-            iTextSharp.text.Font font1 = arialWhite; 
-            PdfPCell cell1 = new PdfPCell(new Phrase(label, font1));
+            PdfPCell cell1 = new PdfPCell(new Phrase(label, arialWhite));
             cell1.FixedHeight = 19.5f;
             cell1.BackgroundColor = new BaseColor(0x20, 0x9C, 0xFC);
             cell1.HorizontalAlignment = Element.ALIGN_CENTER;
